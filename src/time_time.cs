@@ -26,8 +26,7 @@ public class time_time : MonoBehaviour {
             PlayerPrefs.SetInt("cond", 3);
             StartCoroutine("wait");
         }
-        // Seconds are not zero padded, so 1:05 shows as "1:5".
-        waqt.text = minutes.ToString() + ":" + seconds.ToString();
+        waqt.text = minutes.ToString() + ":" + seconds.ToString("00");
         if ((PlayerPrefs.GetInt("cond") == 1 || PlayerPrefs.GetInt("cond") == 2))
         {
             // Stores elapsed time: total minus remaining, e.g. 90 - 75 = 15.
