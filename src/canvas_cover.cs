@@ -77,7 +77,7 @@ public class canvas_cover : MonoBehaviour {
         // Child 4 stays shown for these 3 seconds before the ad and the scene load.
         yield return new WaitForSeconds(3);
         AdmobAd.Instance ().ShowInterstitialAd ();
-        Application.LoadLevel(Application.loadedLevelName);
+        Application.LoadLevel("Level" + PlayerPrefs.GetInt("Level").ToString());
         AdmobAd.Instance ().LoadInterstitialAd (false);
     }
     IEnumerator LevelNext()
