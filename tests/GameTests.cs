@@ -53,6 +53,7 @@ public class GameTests {
 		Assert.Equal ("0:10", text.text);
 		Scenes.Run (2.5f);
 		Assert.Equal ("0:07", text.text);
+		// 9.1 s in: under a second is left, so the timer reads zero.
 		Scenes.Run (6.58f);
 		Assert.Equal (3, PlayerPrefs.GetInt ("cond"));
 		Assert.Null (Scenes.Run (0.4f));
