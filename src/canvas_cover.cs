@@ -60,7 +60,7 @@ public class canvas_cover : MonoBehaviour {
                 transform.GetChild(4).gameObject.SetActive(true);
                 StartCoroutine(LevelReset());
                 }
-                if (hit.collider.name == "NEXT")
+                if (hit.collider.name == "NEXT" && !transform.GetChild(4).gameObject.activeSelf)
                 {
                     Time.timeScale = 1f;
                 // The level number is raised at once, so the loaded scene name is "Level" plus the
