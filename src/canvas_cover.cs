@@ -10,7 +10,7 @@ public class canvas_cover : MonoBehaviour {
     public TextMesh earn;
     void Awake(){
         AdmobAd.Instance ().LoadInterstitialAd (true);
-        GoogleAnalytics.instance.LogScreen (("GameOver " + Application.loadedLevelName).ToString());
+        GoogleAnalytics.instance.LogScreen ("GameOver " + Application.loadedLevelName);
     }
 	void Start () {
         // cond 2 gives 200; cond 3 is the timeout case and also zeroes the time; 1 and any other
