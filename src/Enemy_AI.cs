@@ -17,7 +17,7 @@ public class Enemy_AI : MonoBehaviour {
 	void Start () {
 		transform.parent.LookAt (target);
 		transform.LookAt (target);
-		StartCoroutine("wait_and_look", null);
+		StartCoroutine("wait_and_look");
 		// Clears the escape flag at start; only OnTriggerEnter with the target sets it to 1.
 		PlayerPrefs.SetInt ("cond", 0);
 	}
@@ -70,7 +70,7 @@ public class Enemy_AI : MonoBehaviour {
 
 		transform.parent.LookAt (target);
 		transform.LookAt (target);
-		StartCoroutine ("wait_and_look", null);
+		StartCoroutine ("wait_and_look");
 	}
 
 	IEnumerator speed_increase(){
@@ -78,7 +78,7 @@ public class Enemy_AI : MonoBehaviour {
 		if (speed < 11f) {
 			speed += 1;
 		}
-		StartCoroutine ("speed_increase", null);
+		StartCoroutine ("speed_increase");
 	}
 
 

@@ -24,14 +24,14 @@ public class Enemy_CT : MonoBehaviour {
 	void OnTriggerEnter(Collider col){
 		if (col.gameObject.tag == "Player" || col.gameObject.tag == "car") {
 			print ("Trigger howa ha with speed increase ho");
-			_Ai_Script.StartCoroutine ("speed_increase", null);
+			_Ai_Script.StartCoroutine ("speed_increase");
 			PlayerPrefs.SetInt ("Target", 1);
 			if (count2 < 2) {
 				cam.gameObject.SetActive (true);
 				canvas.GetComponent<Canvas> ().enabled = false;
 				// After 3 seconds, cam_focus turns the focus camera off and shows the canvas
 				// again.
-				StartCoroutine("cam_focus",null);
+				StartCoroutine("cam_focus");
 				count2 += 1;
 			}
 		}

@@ -119,11 +119,7 @@ namespace UnityEngine {
 		internal bool started;
 		public static void print (object message) { Console.WriteLine (message); }
 		public void StartCoroutine (IEnumerator routine) { Engine.Run (this, routine); }
-		public void StartCoroutine (string methodName) { StartCoroutine (methodName, null); }
-		// A null value means that the method takes no argument.
-		public void StartCoroutine (string methodName, object value) {
-			StartCoroutine ((IEnumerator)GetType ().GetMethod (methodName, Members).Invoke (this, value == null ? null : new[] { value }));
-		}
+		public void StartCoroutine (string methodName) { StartCoroutine ((IEnumerator)GetType ().GetMethod (methodName, Members).Invoke (this, null)); }
 		internal void Send (string message, params object[] args) { GetType ().GetMethod (message, Members)?.Invoke (this, args); }
 	}
 
