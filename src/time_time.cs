@@ -27,7 +27,7 @@ public class time_time : MonoBehaviour {
             StartCoroutine("wait");
         }
         waqt.text = minutes.ToString() + ":" + seconds.ToString("00");
-        if ((PlayerPrefs.GetInt("cond") == 1 || PlayerPrefs.GetInt("cond") == 2))
+        if (PlayerPrefs.GetInt("cond") == 1 || PlayerPrefs.GetInt("cond") == 2)
         {
             // Stores elapsed time: total minus remaining, e.g. 90 - 75 = 15.
             PlayerPrefs.SetInt("waqt", (int)(-(allTHESeconds- total_time)));
@@ -35,7 +35,7 @@ public class time_time : MonoBehaviour {
         }
         else if (PlayerPrefs.GetInt("cond") == 3)
         {
-            PlayerPrefs.SetInt("waqt", (int)(total_time));
+            PlayerPrefs.SetInt("waqt", (int)total_time);
         }
 	}
 
